@@ -24,9 +24,6 @@ public class XButtonScript : MonoBehaviour {
         UpgradeButton.TurnUpgradeOff();
     }
     public static void TurnOnUpgradeButtons() {
-        LeftUpButton.gameObject.SetActive(true);
-        RightUpButton.gameObject.SetActive(true);
-        upgradeImage.enabled = true;
-        BuyButton.gameObject.SetActive(true);
+        UpgradeButton.TurnOnUpgradeButtons();
     }
 }

@@ -279,9 +279,7 @@ public class playercontroller : MonoBehaviour {
     		velY = Vector3.zero;
     	}
 
-        // Key input is scaled by speed*deltaTime twice here, while touch input below is scaled
-        // once.
-        transform.position += velY*(speed*Time.deltaTime);
+        transform.position += velY;
 
         velY = Vector3.zero;
 

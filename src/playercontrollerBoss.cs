@@ -78,7 +78,7 @@ public class playercontrollerBoss : MonoBehaviour {
         retryBTN.SetActive(false);
         BackBTN.SetActive(false);
 
-        // The hills start at y=1.8 here, but the wrap in Update puts them back at y=1.
+        // The hills start at y=1.8 here, and the wrap in Update puts them back there.
         GameObject tempgrass = Instantiate(GameObject.Find("grasshill_back"), new Vector3(0f, 1.8f, 0f), Quaternion.identity);
         grassBack.Add(tempgrass);
         tempgrass = Instantiate(GameObject.Find("grasshill_back2_pixel"), new Vector3(17.59f, 1.8f, 0f), Quaternion.identity);
@@ -205,8 +205,8 @@ public class playercontrollerBoss : MonoBehaviour {
         {
             if(grassBack[1].transform.position.x<-17.59f)
             {
-                grassBack[1].transform.position = new Vector3(17.59f,1f,0f);
-                grassBack[0].transform.position = new Vector3(0f,1f,0f);
+                grassBack[1].transform.position = new Vector3(17.59f,1.8f,0f);
+                grassBack[0].transform.position = new Vector3(0f,1.8f,0f);
                 backgroundOrder = 0;
             }
         }
@@ -214,8 +214,8 @@ public class playercontrollerBoss : MonoBehaviour {
         {
             if(grassBack[0].transform.position.x<-17.59f)
             {
-                grassBack[0].transform.position = new Vector3(17.59f,1f,0f);
-                grassBack[1].transform.position = new Vector3(0f,1f,0f);
+                grassBack[0].transform.position = new Vector3(17.59f,1.8f,0f);
+                grassBack[1].transform.position = new Vector3(0f,1.8f,0f);
                 backgroundOrder = 1;
             }
         }
