@@ -2,7 +2,7 @@
 // records whether it is loaded and on screen, for the start to print.
 namespace GoogleMobileAds.Api
 {
-    public enum AdPosition { Top, Bottom }
+    public enum AdPosition { Top }
 
     public class AdSize { public static readonly AdSize Banner = new AdSize(); }
 

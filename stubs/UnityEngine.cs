@@ -163,7 +163,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { UpArrow, DownArrow, RightArrow, W, S, D, Escape }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Moved, Stationary }
     public struct Touch { public TouchPhase phase; public Vector2 position; }
 
     // Reads the keys and touches that the host holds down for the frame.
