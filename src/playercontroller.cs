@@ -431,9 +431,9 @@ public class playercontroller : MonoBehaviour {
         }
         else
         {
-            // The first save only creates the key with 0, so the first run's score is not recorded
-            // as a high score.
-            PlayerPrefs.SetInt(key, 0);
+            PlayerPrefs.SetInt(key, scoreInt);
+            NewScore.text = scoreInt.ToString();
+            ScoreType.text = "New Score";
         }
 
     }

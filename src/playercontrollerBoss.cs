@@ -387,8 +387,8 @@ public class playercontrollerBoss : MonoBehaviour {
         }
         else
         {
-            // The first save creates the key with 0 rather than this run's score.
-            PlayerPrefs.SetInt(key, 0);
+            PlayerPrefs.SetInt(key, scoreInt);
+            ScoreType.text = "New Score";
         }
     }
 

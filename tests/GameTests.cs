@@ -93,7 +93,8 @@ public class GameTests
         Assert.Equal(0, playercontroller.multispeed);
         Assert.True(BannerView.last.loaded && BannerView.last.shown);
         Assert.True(GameObject.FindWithTag("Player").GetComponent<AudioSource>().isPlaying);
-        Assert.Equal(0, PlayerPrefs.GetInt("highscore"));
+        Assert.Equal(5, PlayerPrefs.GetInt("highscore"));
+        Assert.Equal("New Score 5", Text("ScoreType") + " " + Text("OldScore"));
         Assert.True(Shown("RetryButton") && Shown("BackBTN"));
         Assert.True(TilesDead());
     }
