@@ -367,10 +367,10 @@ public class playercontroller : MonoBehaviour {
     //Touching another object with a seperate component - OnTriggerEnter2D
     void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.gameObject.tag == "redCar")
+        if (coll.gameObject.tag == "redCar" && !dead)
         {
             // With one life, the first hit only takes health from 1 to 0; the next hit ends the
-            // run. Health keeps falling below 0 on later hits.
+            // run. Once dead, later hits do nothing.
             if (playerHealth < 1)
             {
                 bannerView.LoadAd(request);
@@ -385,7 +385,7 @@ public class playercontroller : MonoBehaviour {
             playerHealth--;
         }
 
-        else if (coll.gameObject.tag == "DIEP")
+        else if (coll.gameObject.tag == "DIEP" && !dead)
         {
             if (playerHealth < 1)
             {

@@ -398,7 +398,7 @@ public class playercontrollerBoss : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D coll)
     {
-        if (coll.gameObject.tag == "redCar")
+        if (coll.gameObject.tag == "redCar" && !dead)
         {
             // Every hazard kills at once here; playerHealth is not used on this level.
             dead = true;
@@ -407,7 +407,7 @@ public class playercontrollerBoss : MonoBehaviour {
             SaveScore();
             retryBTN.SetActive(true);
         }
-        else if (coll.gameObject.tag == "DIEP")
+        else if (coll.gameObject.tag == "DIEP" && !dead)
         {
             dead = true;
             multispeed = 0;
@@ -415,7 +415,7 @@ public class playercontrollerBoss : MonoBehaviour {
             SaveScore();
             retryBTN.SetActive(true);
         }
-        else if (coll.gameObject.tag == "Spikes")
+        else if (coll.gameObject.tag == "Spikes" && !dead)
         {
             dead = true;
             multispeed = 0;
