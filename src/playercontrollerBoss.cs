@@ -242,7 +242,7 @@ public class playercontrollerBoss : MonoBehaviour {
 
         velY = Vector3.zero;
 
-        if(!dead)
+        if(!dead && !rewarded)
         {
         	// Every active touch can move the car, so two held fingers step it twice in one frame.
         	foreach (Touch touch in Input.touches) 
