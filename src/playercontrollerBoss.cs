@@ -244,7 +244,7 @@ public class playercontrollerBoss : MonoBehaviour {
 
         if(!dead && !rewarded)
         {
-        	// Every active touch can move the car, so two held fingers step it twice in one frame.
+        	// Any finger can steer, but only the first held one steps the car in a frame.
         	foreach (Touch touch in Input.touches) 
         	{
         		if (touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved)
@@ -271,6 +271,7 @@ public class playercontrollerBoss : MonoBehaviour {
                       }
 
 				    transform.position += velY;
+				    break;
         		} 
         		else 
         		{

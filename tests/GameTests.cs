@@ -175,7 +175,7 @@ public class GameTests
         Input.touches = new[] { finger, finger };
         Host.Frames(1);
         Input.touches = new Touch[0];
-        Assert.Equal(-1.333f, Car.y, 3);
+        Assert.Equal(-1.167f, Car.y, 3);
         Host.Hit("SpeedArrow");
         Host.Frames(1);
         Assert.Equal(4.99f, playercontrollerBoss.multispeed, 3);
