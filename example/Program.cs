@@ -110,7 +110,7 @@ public static class Host
         else
         {
             bool boss = name == "boss";
-            var car = Make("car", false, boss ? typeof(playercontrollerBoss) : typeof(playercontroller), typeof(Animator), typeof(SpriteRenderer), typeof(AudioSource), typeof(Collider2D));
+            var car = Make("car", false, boss ? typeof(playercontrollerBoss) : typeof(playercontroller), typeof(Animator), typeof(SpriteRenderer), typeof(AudioSource), typeof(BoxCollider2D));
             car.tag = "Player";
             car.transform.position = new Vector3(-5f, -1f, 0f);
             if (!boss) Make("Heart1", true);

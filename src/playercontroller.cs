@@ -348,13 +348,12 @@ public class playercontroller : MonoBehaviour {
 
         if (carType == 1)
         {
-            // The cast gives null for a 2D collider, so this resize only acts on a 3D BoxCollider.
-            BoxCollider box = gameObject.GetComponent<Collider>() as BoxCollider;
+            BoxCollider2D box = gameObject.GetComponent<BoxCollider2D>();
 
             if (box != null)
             {
                 box.size = new Vector2(0.29f, 0.14f);
-                box.transform.position = new Vector2(0, 0);
+                box.offset = new Vector2(0, 0);
             }
         }
     }

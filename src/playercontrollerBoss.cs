@@ -306,12 +306,12 @@ public class playercontrollerBoss : MonoBehaviour {
 
         if (carType == 1)
         {
-            BoxCollider box = gameObject.GetComponent<Collider>() as BoxCollider;
+            BoxCollider2D box = gameObject.GetComponent<BoxCollider2D>();
 
             if (box != null)
             {
                 box.size = new Vector2(0.29f, 0.14f);
-                box.transform.position = new Vector2(0, 0);
+                box.offset = new Vector2(0, 0);
             }
         }
     }

@@ -87,9 +87,8 @@ namespace UnityEngine
     public class Transform : Component { public Vector3 position; }
     public class Behaviour : Component { public bool enabled = true; }
     public class MonoBehaviour : Behaviour { }
-    public class Collider : Component { }
-    public class BoxCollider : Collider { public Vector3 size; }
     public class Collider2D : Behaviour { }
+    public class BoxCollider2D : Collider2D { public Vector2 size, offset; }
     public class SpriteRenderer : Component { public Sprite sprite; }
     public class Sprite : Object { }
     public class AudioSource : Behaviour
