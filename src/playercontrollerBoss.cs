@@ -230,7 +230,6 @@ public class playercontrollerBoss : MonoBehaviour {
         // Touching is never set true, so the reverse-move branch does not run as shown.
         if (!touching)
         {
-            // Unlike the normal level, key movement here is scaled once, not twice.
             transform.position += velY;
         }
         else
