@@ -289,8 +289,7 @@ public class playercontroller : MonoBehaviour {
         {
             if (Input.touches[0].phase == TouchPhase.Stationary || Input.touches[0].phase == TouchPhase.Moved)
             {
-                Touch touch;
-                touch = Input.GetTouch(0);
+                Touch touch = Input.GetTouch(0);
                 Vector2 touchPosition = touch.position;
                 Vector3 wp = Camera.main.ScreenToWorldPoint(touchPosition);
 
@@ -320,8 +319,7 @@ public class playercontroller : MonoBehaviour {
             }
         }
 
-		Vector3 temp = new Vector3();
-		temp = transform.position;
+		Vector3 temp = transform.position;
 		// Z copies y so that a car lower on screen, which has a more negative z, is drawn in front
 		// of higher ones.
 		temp.z = transform.position.y;
@@ -416,7 +414,6 @@ public class playercontroller : MonoBehaviour {
             if (getScore < scoreInt)
             {
                 PlayerPrefs.SetInt(key, scoreInt);
-                getScore = scoreInt;
                 NewScore.text = scoreInt.ToString();
                 ScoreType.text = "New Score";
                 PlayerPrefs.Save();

@@ -279,8 +279,7 @@ public class playercontrollerBoss : MonoBehaviour {
         	}
         }
 
-		Vector3 temp = new Vector3();
-		temp = transform.position;
+		Vector3 temp = transform.position;
 		// Z follows y for depth sorting, as in the normal level.
 		temp.z = transform.position.y;
 		transform.position = temp;
@@ -346,7 +345,6 @@ public class playercontrollerBoss : MonoBehaviour {
 			if (getMon < scoreInt)
 			{
 				PlayerPrefs.SetInt(key, scoreInt);
-				getMon = scoreInt;
 				PlayerPrefs.Save();
 			}
 		}
@@ -376,7 +374,6 @@ public class playercontrollerBoss : MonoBehaviour {
             if (getScore < scoreInt)
             {
                 PlayerPrefs.SetInt(key, scoreInt);
-                getScore = scoreInt;
                 ScoreType.text = "New Score";
                 PlayerPrefs.Save();
             }
